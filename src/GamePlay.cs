@@ -79,7 +79,7 @@ public class GamePlay : MonoBehaviour
 
             if (screenFader.firstBusStop)
             {
-                arrow.transform.LookAt(nextBusStop[0].transform);
+                arrow.transform.LookAt(nextBusStop[2].transform);
             }
         }
         else if (LeveL_Selected == 5)
@@ -88,7 +88,7 @@ public class GamePlay : MonoBehaviour
 
             if (screenFader.firstBusStop)
             {
-                arrow.transform.LookAt(nextBusStop[1].transform);
+                arrow.transform.LookAt(nextBusStop[3].transform);
             }
         }
         else if (LeveL_Selected == 6)

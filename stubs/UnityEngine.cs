@@ -54,7 +54,12 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            T component = Activator.CreateInstance<T>();
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            Component component = (Component)Activator.CreateInstance(componentType);
             component.gameObject = this;
             components.Add(component);
             Engine.Call(component, "Awake", null);
@@ -64,6 +69,11 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
         }
 
         /// <summary>Calls the method on each script of the object, whatever its access.</summary>
@@ -436,7 +446,7 @@ namespace UnityEngine
                 fixedTime += step;
                 foreach (KeyValuePair<GameObject, Collider> contact in contacts.ToList())
                 {
-                    if (contact.Key.activeInHierarchy)
+                    if (contact.Key.activeInHierarchy && contact.Value.gameObject.activeInHierarchy)
                     {
                         contact.Key.SendMessage("OnTriggerStay", contact.Value);
                     }
