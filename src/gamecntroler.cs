@@ -107,12 +107,12 @@ public class gamecntroler : MonoBehaviour {
 	}
 		
 	/// <summary>
-	/// Shows the controls for the stored scheme: 0 gives buttons with left and right, 1 gives
-	/// sliders, 2 gives the steering wheel. The steering, slider and butons methods use other
-	/// numbers for the same layouts (1 wheel, 0 sliders, 2 buttons).
+	/// Shows the controls for the stored scheme, numbered as the steering, slider and butons
+	/// methods save it: 2 gives buttons with left and right, 0 gives sliders, 1 gives the
+	/// steering wheel.
 	/// </summary>
 	public void btnchoseoptn(){
-		if (GameManager.instance.setingchose == 0) {
+		if (GameManager.instance.setingchose == 2) {
 			gasslider.SetActive (false);
 			steerslider.SetActive (false);
 			racebtn.SetActive (true);
@@ -131,7 +131,7 @@ public class gamecntroler : MonoBehaviour {
 			leftbtn.SetActive (true);
 			rightbtn.SetActive (true);
 
-		} else if (GameManager.instance.setingchose == 1) {
+		} else if (GameManager.instance.setingchose == 0) {
 			steerslider.SetActive (true);
 			gasslider.SetActive (true);
 			leftbtn.SetActive (false);
@@ -148,7 +148,7 @@ public class gamecntroler : MonoBehaviour {
 			steeringoptn.SetActive (false);
 			steeringoptn.transform.localScale=new Vector3 (0f,0f,0f);
 
-		} else if (GameManager.instance.setingchose == 2) {
+		} else if (GameManager.instance.setingchose == 1) {
 			gasslider.SetActive (false);
 			steerslider.SetActive (false);
 			geardriveoptn.SetActive (true);

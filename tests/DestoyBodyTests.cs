@@ -1,5 +1,3 @@
-using System.Linq;
-using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -9,15 +7,10 @@ public class DestoyBodyTests
     [Fact]
     public void KillRemovesTheObjectFourSecondsOfGameTimeLater()
     {
-        Engine.Reset();
-        GameObject body = new GameObject("body");
-        DestoyBody script = body.AddComponent<DestoyBody>();
-        Engine.Frame();
+        Host host = Play.Level(0, "click DestoyBody.Kill", "wait 3.9");
+        Assert.NotNull(Host.Find("DestoyBody"));
 
-        script.Kill();
-        Engine.Run(3.9f);
-        Assert.Contains(body, Engine.Objects);
-        Engine.Run(0.1f);
-        Assert.DoesNotContain(body, Engine.Objects);
+        host.Run("wait 0.1");
+        Assert.Null(Host.Find("DestoyBody"));
     }
 }
