@@ -173,14 +173,12 @@ public class Host
                     PlayerPrefs.SetInt(words[1], int.Parse(words[2]));
                     return words[1] + " = " + PlayerPrefs.GetInt(words[1]);
                 case "load":
-                    if (int.TryParse(words[1], out int index))
+                    int index = int.TryParse(words[1], out int number) ? number : Array.IndexOf(Engine.scenes, words[1]);
+                    if (index < 0 || index >= Engine.scenes.Length)
                     {
-                        SceneManager.LoadScene(index);
+                        return "no scene " + words[1];
                     }
-                    else
-                    {
-                        SceneManager.LoadScene(words[1]);
-                    }
+                    SceneManager.LoadScene(index);
                     Engine.Frame();
                     return "scene: " + SceneManager.GetActiveScene().name + " " + SceneManager.GetActiveScene().buildIndex;
                 case "click":

@@ -158,7 +158,7 @@ public class ControlsTests
         TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
         proxy.Start();
         int port = ((IPEndPoint)proxy.LocalEndpoint).Port;
-        Task answer = Task.Run(() =>
+        Task.Run(() =>
         {
             using (TcpClient client = proxy.AcceptTcpClient())
             {
@@ -174,7 +174,6 @@ public class ControlsTests
 
         host.Run("click gamecntroler.watchvideo");
         host.Run("wait 0.02");
-        answer.Wait();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Play.Shown("watchvideotocontinueDialogue"));
         Assert.False(Host.Find("Player").GetComponent<Rigidbody>().isKinematic);

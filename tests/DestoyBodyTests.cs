@@ -1,7 +1,5 @@
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class DestoyBodyTests
 {
     [Fact]

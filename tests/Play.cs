@@ -1,5 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Starts the host example on a level, as a fresh run of the game would, and reads the scene.</summary>
 static class Play
