@@ -17,6 +17,7 @@ public class Host
     {
         { "Levels", 10 }, { "busStop", 10 }, { "nextBusStop", 9 }, { "trigringobj", 14 }
     };
+    static readonly Type[] Wired = { typeof(GameObject), typeof(Text), typeof(Slider), typeof(Transform) };
     static readonly string[] ShownAtStart = { "ObjectiveDialogue", "enginebutton", "frontlightsOFF", "frontlights[0]" };
     static readonly Type[] LastStops =
     {
@@ -56,6 +57,9 @@ public class Host
         Fill(game);
         Fill(controls);
 
+        Slider bar = new GameObject("Slider").AddComponent<Slider>();
+        bar.maxValue = 100f;
+        bar.gameObject.SetActive(false);
         foreach (GameObject level in game.Levels)
         {
             Child(level, level.name + " passengers", 3);
@@ -63,16 +67,16 @@ public class Host
         for (int i = 0; i < game.busStop.Length; i++)
         {
             Place(game.busStop[i], i, 100f);
-            Stop(game.busStop[i].AddComponent<screenFader>(), game, i != 1 && i != 5 && i != 8);
+            Stop(game.busStop[i].AddComponent<screenFader>(), game, bar, i != 1 && i != 5 && i != 8);
         }
         for (int i = 0; i < game.nextBusStop.Length; i++)
         {
             Place(game.nextBusStop[i], i, -100f);
             MonoBehaviour script = (MonoBehaviour)game.nextBusStop[i].AddComponent(LastStops[i]);
-            Stop(script, game, script is screenFader1Level4 || script is screenFader1Level7);
+            Stop(script, game, bar, script is screenFader1Level4 || script is screenFader1Level7);
         }
         game.ThirdStop.transform.position = new Vector3(0f, 0f, 200f);
-        Stop(game.ThirdStop.AddComponent<screenFader1Level71>(), game, false);
+        Stop(game.ThirdStop.AddComponent<screenFader1Level71>(), game, bar, false);
         new GameObject("DestoyBody").AddComponent<DestoyBody>();
     }
 
@@ -82,19 +86,15 @@ public class Host
     }
 
     /// <summary>Passengers start shown where the stop's script takes them on (hides them).</summary>
-    static void Stop(MonoBehaviour script, GamePlay game, bool pickUp)
+    static void Stop(MonoBehaviour script, GamePlay game, Slider bar, bool pickUp)
     {
         Type type = script.GetType();
         GameObject passengers = Child(script.gameObject, script.gameObject.name + " passengers", 0);
         passengers.SetActive(pickUp);
-        GameObject bar = Find("Slider") ?? new GameObject("Slider");
-        Slider slider = bar.GetComponent<Slider>() ?? bar.AddComponent<Slider>();
-        slider.maxValue = 100f;
-        bar.SetActive(false);
         type.GetField("game").SetValue(script, game);
         type.GetField("passengers").SetValue(script, passengers);
-        type.GetField("Slider").SetValue(script, bar);
-        type.GetField("pslider").SetValue(script, slider);
+        type.GetField("Slider").SetValue(script, bar.gameObject);
+        type.GetField("pslider").SetValue(script, bar);
         type.GetField("a").SetValue(script, 1f);
     }
 
@@ -114,6 +114,7 @@ public class Host
     {
         foreach (FieldInfo field in script.GetType().GetFields())
         {
+            Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
             if (field.Name == "Player" || field.Name == "Main_player")
             {
                 field.SetValue(script, bus);
@@ -122,9 +123,12 @@ public class Host
             {
                 field.SetValue(script, new[] { bus });
             }
-            else if (field.FieldType.IsArray && field.FieldType != typeof(Renderer[]))
+            else if (!Wired.Contains(type))
             {
-                Type type = field.FieldType.GetElementType();
+                continue;
+            }
+            else if (field.FieldType.IsArray)
+            {
                 Array entries = Array.CreateInstance(type, ArraySizes.TryGetValue(field.Name, out int size) ? size : 1);
                 for (int i = 0; i < entries.Length; i++)
                 {
@@ -132,9 +136,9 @@ public class Host
                 }
                 field.SetValue(script, entries);
             }
-            else if (field.FieldType.IsSubclassOf(typeof(UnityEngine.Object)) && field.FieldType != typeof(Renderer))
+            else
             {
-                field.SetValue(script, Make(field.Name, field.FieldType));
+                field.SetValue(script, Make(field.Name, type));
             }
         }
     }
@@ -189,14 +193,14 @@ public class Host
                     {
                         return "no slider " + words[1];
                     }
-                    slider.value = Seconds(words[2]);
+                    slider.value = Number(words[2]);
                     return words[1] + " = " + slider.value.ToString(CultureInfo.InvariantCulture);
                 case "stay":
-                    return Stay(words[1], Seconds(words[2]));
+                    return Stay(words[1], Number(words[2]));
                 case "leave":
                     return Leave(words[1]);
                 case "wait":
-                    Engine.Run(Seconds(words[1]));
+                    Engine.Run(Number(words[1]));
                     return "waited " + words[1] + " s";
                 case "show":
                     return Show();
@@ -210,7 +214,7 @@ public class Host
         }
     }
 
-    static float Seconds(string word)
+    static float Number(string word)
     {
         return float.Parse(word, CultureInfo.InvariantCulture);
     }
