@@ -113,7 +113,7 @@ public class ControlsTests
     }
 
     [Fact]
-    public void CameraModesHeightAndSlidersReleasedToZero()
+    public void CameraModesHeightSlidersReleasedToZeroAndLevelDialogueClosed()
     {
         Host host = Play.Level(0, "click gamecntroler.camera");
         Assert.Equal(1, GameManager.instance.camMode);
@@ -138,6 +138,10 @@ public class ControlsTests
         Assert.Equal(0f, controls.steer.value);
         Assert.Equal(0f, controls.gascontrols.value);
         Assert.Equal(0f, controls.fourwheelsliders.value);
+
+        Host.Find("levlecompletedialog").SetActive(true);
+        host.Run("click gamecntroler.deactiveleveldialogue");
+        Assert.False(Play.Shown("levlecompletedialog"));
     }
 
     [Fact]
