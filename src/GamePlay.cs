@@ -15,7 +15,7 @@ public class GamePlay : MonoBehaviour
     public Text Total_Enemy, Level_Story, Timer_Text;
     int LeveL_Selected, Total_Enemies;
     public float Level_Time;
-    bool timerCheck;
+    bool timerCheck, deathDelayStarted;
     public Transform arrow;
     public GameObject[] busStop, nextBusStop;
     public GameObject ThirdStop, ControlButton;
@@ -43,9 +43,10 @@ public class GamePlay : MonoBehaviour
             Level_Time -= Time.deltaTime;
             Timer_Text.text = string.Empty + Mathf.RoundToInt(Level_Time);
         }
-        else if (Level_Time <= 0.0f)
+        else if (Level_Time <= 0.0f && !deathDelayStarted)
         {
-            // Once time runs out, the game-over screen follows after a two-second wait.
+            // Once time runs out, the game-over screen follows after a two-second wait, started once.
+            deathDelayStarted = true;
             StartCoroutine("Death_Delay", 2f);
         }
 

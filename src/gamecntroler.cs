@@ -228,7 +228,7 @@ public class gamecntroler : MonoBehaviour {
 		pausebtn.transform.localScale = new Vector3 (1.038868f,1.038868f,1.038868f);
 		geardriveoptn.SetActive (true);
 		breakoptn.SetActive (true);
-		camobjis.SetActive (true);
+		camobjis.SetActive (GameManager.instance.camMode == 0);
 		if (tirebtn == 1) {
 			fourwheelslider.SetActive (true);
 			geardriveoptn.SetActive (false);
@@ -678,6 +678,7 @@ public class gamecntroler : MonoBehaviour {
 			fourwheelslider.SetActive (false);
 			iTween.MoveTo (Main_player.transform.GetChild(0).GetChild(4).gameObject, iTween.Hash ("y",0.7f,"islocal",true,"time",4f));
 			okk = 1;
+			StopCoroutine ("ok");
 			StartCoroutine ("ok", 3.0f);
 			tirebtn = 0;
 		}

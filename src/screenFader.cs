@@ -165,10 +165,11 @@ public class screenFader : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaving resets progress, so the wait at the stop must be unbroken.
+    /// The player leaving resets progress, so the wait at the stop must be unbroken.
     /// </summary>
-    private void OnTriggerExit()
+    private void OnTriggerExit(Collider col)
     {
+        if (col.gameObject.tag != "Player") return;
         pslider.value = 0f;
         Slider.SetActive(false);
     }

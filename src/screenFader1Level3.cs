@@ -64,8 +64,9 @@ public class screenFader1Level3 : MonoBehaviour
         game.Level_Completed();
     }
 
-    private void OnTriggerExit()
+    private void OnTriggerExit(Collider col)
     {
+        if (col.gameObject.tag != "Player") return;
         pslider.value = 0f;
         Slider.SetActive(false);
     }

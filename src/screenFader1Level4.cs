@@ -63,8 +63,9 @@ public class screenFader1Level4 : MonoBehaviour
         game.Level_Completed();
     }
 
-    private void OnTriggerExit()
+    private void OnTriggerExit(Collider col)
     {
+        if (col.gameObject.tag != "Player") return;
         pslider.value = 0f;
         Slider.SetActive(false);
     }

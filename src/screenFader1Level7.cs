@@ -78,8 +78,9 @@ public class screenFader1Level7 : MonoBehaviour
         }
     }
 
-    private void OnTriggerExit()
+    private void OnTriggerExit(Collider col)
     {
+        if (col.gameObject.tag != "Player") return;
         pslider.value = 0f;
         Slider.SetActive(false);
     }

@@ -190,7 +190,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
-            return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
+            Coroutine coroutine = StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
+            coroutine.method = methodName;
+            return coroutine;
+        }
+
+        /// <summary>Stops every coroutine of this behaviour that was started by that name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Engine.coroutines.RemoveAll(c => c.owner == this && c.method == methodName);
         }
 
         /// <summary>Runs to the first yield at once.</summary>
@@ -211,6 +219,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string method;
         internal object waitingOn;
         internal double resumeAt;
         internal int frame;

@@ -36,6 +36,12 @@ public class GamePlayTests
         Assert.Equal(1, Advertisement.shown);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(audioPaused, AudioListener.pause);
+
+        // Time running again, as after watch-video-to-continue, brings no second game over.
+        host.Run("click GamePlay.Resume");
+        host.Run("wait 3");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1, Advertisement.shown);
     }
 
     [Fact]
@@ -45,6 +51,11 @@ public class GamePlayTests
         Assert.Equal("busStop[0]", Host.Arrow());
 
         host.Run("stay busStop[0] 1.9");
+        Assert.Equal(95f, Play.Bar);
+        GameObject traffic = new GameObject("traffic");
+        traffic.AddComponent<Collider>();
+        Engine.Stay(Host.Find("busStop[0]"), traffic.GetComponent<Collider>());
+        Engine.Leave(Host.Find("busStop[0]"), traffic.GetComponent<Collider>());
         Assert.Equal(95f, Play.Bar);
         host.Run("leave busStop[0]");
         host.Run("wait 6");
