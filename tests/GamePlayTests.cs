@@ -52,10 +52,9 @@ public class GamePlayTests
 
         host.Run("stay busStop[0] 1.9");
         Assert.Equal(95f, Play.Bar);
-        GameObject traffic = new GameObject("traffic");
-        traffic.AddComponent<Collider>();
-        Engine.Stay(Host.Find("busStop[0]"), traffic.GetComponent<Collider>());
-        Engine.Leave(Host.Find("busStop[0]"), traffic.GetComponent<Collider>());
+        Collider traffic = new GameObject("traffic").AddComponent<Collider>();
+        Engine.Stay(Host.Find("busStop[0]"), traffic);
+        Engine.Leave(Host.Find("busStop[0]"), traffic);
         Assert.Equal(95f, Play.Bar);
         host.Run("leave busStop[0]");
         host.Run("wait 6");
