@@ -52,14 +52,14 @@ public class screenFader : MonoBehaviour
                 {
                     chk = false;
                     Fader.Instance.FadeIn(1f);
-                    StartCoroutine("delays", 2f);
+                    StartCoroutine("afterFadeIn", 2f);
                   
                 }
         }
         
     }
 
-    IEnumerator delays(float duration)
+    IEnumerator afterFadeIn(float duration)
     {
         yield return new WaitForSeconds(duration);
         if (LeveL_Selected == 0)
@@ -147,11 +147,11 @@ public class screenFader : MonoBehaviour
         }
 
         Fader.Instance.FadeOut(1f);
-        StartCoroutine("delayss",2f);
+        StartCoroutine("afterFadeOut",2f);
 
     }
 
-    IEnumerator delayss(float duration)
+    IEnumerator afterFadeOut(float duration)
     {
         yield return new WaitForSeconds(duration);
         // Only levels 0 and 1 finish at this stop. The others finish at later stop triggers.

@@ -37,23 +37,23 @@ public class screenFader1Level4 : MonoBehaviour
             {
                 chk = false;
                 Fader.Instance.FadeIn(1f);
-                StartCoroutine("delays", 1f);
+                StartCoroutine("afterFadeIn", 1f);
 
             }
         }
 
     }
 
-    IEnumerator delays(float duration)
+    IEnumerator afterFadeIn(float duration)
     {
         yield return new WaitForSeconds(duration);
         passengers.SetActive(false);
         Fader.Instance.FadeOut(1f);
-        StartCoroutine("delayss", 2f);
+        StartCoroutine("afterFadeOut", 2f);
 
     }
 
-    IEnumerator delayss(float duration)
+    IEnumerator afterFadeOut(float duration)
     {
         yield return new WaitForSeconds(duration);
 

@@ -43,23 +43,23 @@ public class screenFader1Level7 : MonoBehaviour
             {
                 chk = false;
                 Fader.Instance.FadeIn(1f);
-                StartCoroutine("delays", 1f);
+                StartCoroutine("afterFadeIn", 1f);
 
             }
         }
 
     }
 
-    IEnumerator delays(float duration)
+    IEnumerator afterFadeIn(float duration)
     {
         yield return new WaitForSeconds(duration);
         passengers.SetActive(false);
         Fader.Instance.FadeOut(1f);
-        StartCoroutine("delayss", 1f);
+        StartCoroutine("afterFadeOut", 1f);
 
     }
 
-    IEnumerator delayss(float duration)
+    IEnumerator afterFadeOut(float duration)
     {
         yield return new WaitForSeconds(duration);
 
