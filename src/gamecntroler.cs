@@ -44,7 +44,7 @@ public class gamecntroler : MonoBehaviour {
 	public GameObject rightbtn;
 	public GameObject sliderobjis,geardriveoptn, steeringoptn, breakoptn, camobjis2, camobjis;
 	bool levelstartchk;
-	bool heliobjchk = true;
+	bool startdelaychk = true;
 	public GameObject pausedialog, gameoverdialog, levlecompletedialog, levleallgamecomplet, timeoverdialog;
 	public GameObject[] trigringobj;
 	public GameObject trigringobj2;
@@ -54,7 +54,7 @@ public class gamecntroler : MonoBehaviour {
 
 
 	bool scalone = true;
-	int valueis;
+	int selectedlevel;
 	void Start(){
 		
 		// Picks one of 14 trigger objects at random; trigringobj must hold at least 14 entries or
@@ -69,7 +69,7 @@ public class gamecntroler : MonoBehaviour {
 
 		levelscompletlist = false;
 
-		valueis = PlayerPrefs.GetInt ("levelConditions");
+		selectedlevel = PlayerPrefs.GetInt ("levelConditions");
 
 		// carsno selects the car; Mainplayer and frontlights must both be indexed by the same car
 		// number.
@@ -84,25 +84,25 @@ public class gamecntroler : MonoBehaviour {
 		gameoverchk = true;
 		pausechk = true;
 			
-		// heliobjchk starts true, so this always runs on load: controls stay hidden until the
+		// startdelaychk starts true, so this always runs on load: controls stay hidden until the
 		// engine and seatbelt steps call ScaleChangetoOne.
-		if(heliobjchk)
+		if(startdelaychk)
 			{
 			ScaleChangetoZero ();
 				sliderobjis.SetActive (false);
 				// With a zero wait the coroutine still resumes no earlier than the next frame, so
 				// Update skips its control swap for at least the first frame.
-				StartCoroutine ("waitforthreescnd", 0.0f);
+				StartCoroutine ("startdelay", 0.0f);
 			}
 		
 
 	}
 
-	IEnumerator waitforthreescnd(float waitTime)
+	IEnumerator startdelay(float waitTime)
 	{
 		yield return new WaitForSeconds (waitTime);
 		rccmaincamera.SetActive (true);
-		heliobjchk = false;
+		startdelaychk = false;
 		levelstartchk = true;
 	}
 		
@@ -184,7 +184,7 @@ public class gamecntroler : MonoBehaviour {
 		Screen.orientation = ScreenOrientation.LandscapeRight;
 
 
-		if (heliobjchk == false) {
+		if (startdelaychk == false) {
 			// Swaps the drive and reverse pedal each frame by slider sign (value 0 or below shows
 			// race, above 0 shows brake). Skipped while controls are hidden (scalone), in scheme
 			// 0, or while the wheels are raised or moving (tirebtn, okk).
@@ -400,8 +400,8 @@ public class gamecntroler : MonoBehaviour {
 	IEnumerator mainmenuadd(float waitTime)
 	{
 		yield return new WaitForSeconds (waitTime);
-		int current_level1 = PlayerPrefs.GetInt ("levelConditions");
-		PlayerPrefs.SetInt ("levelConditions", current_level1);
+		int current_level = PlayerPrefs.GetInt ("levelConditions");
+		PlayerPrefs.SetInt ("levelConditions", current_level);
 		AudioListener.pause = false;
 		SceneManager.LoadScene ("Main_Menu");
 	}
@@ -447,9 +447,9 @@ public class gamecntroler : MonoBehaviour {
 	public void Endfuntion()
 	{
 		if ((PlayerPrefs.GetInt ("Level") >= 1) && (PlayerPrefs.GetInt("Level") <= 76)  && levelscompletlist) {
-			int a = PlayerPrefs.GetInt ("Level");
+			int level = PlayerPrefs.GetInt ("Level");
 			if (PlayerPrefs.GetInt ("levelConditions") == PlayerPrefs.GetInt ("Level")) {
-				PlayerPrefs.SetInt ("Level", a + 1);
+				PlayerPrefs.SetInt ("Level", level + 1);
 			}
 
 			levelscompletlist = false;
@@ -672,14 +672,14 @@ public class gamecntroler : MonoBehaviour {
 			// 0.7 when lowered, so the car prefab needs this hierarchy.
 			iTween.MoveTo (Main_player.transform.GetChild(0).GetChild(4).gameObject, iTween.Hash ("y",0.2f,"islocal",true,"time",4f));
 
-			StartCoroutine ("ok", 3.0f);
+			StartCoroutine ("tiresdelay", 3.0f);
 			tirebtn = 1;
 		} else if (tirebtn == 1) {
 			fourwheelslider.SetActive (false);
 			iTween.MoveTo (Main_player.transform.GetChild(0).GetChild(4).gameObject, iTween.Hash ("y",0.7f,"islocal",true,"time",4f));
 			okk = 1;
-			StopCoroutine ("ok");
-			StartCoroutine ("ok", 3.0f);
+			StopCoroutine ("tiresdelay");
+			StartCoroutine ("tiresdelay", 3.0f);
 			tirebtn = 0;
 		}
 	}
@@ -688,7 +688,7 @@ public class gamecntroler : MonoBehaviour {
 	/// After the wait, clears okk and restores the scheme's controls and the default camera if the
 	/// wheels are down, or shows only the four-wheel slider if they are up.
 	/// </summary>
-	IEnumerator ok(float duration)
+	IEnumerator tiresdelay(float duration)
 	{
 		yield return new WaitForSeconds(duration);
 		okk = 0;
