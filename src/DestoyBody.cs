@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class DestoyBody : MonoBehaviour
 {
-    public DestoyBody()
-    {
-    }
-
     public void Kill()
     {
         // DestroyB is invoked by name four seconds after Kill, so renaming it breaks the delayed

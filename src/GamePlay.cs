@@ -41,7 +41,7 @@ public class GamePlay : MonoBehaviour
         if (timerCheck && Level_Time >= 0.0f)
         {
             Level_Time -= Time.deltaTime;
-            Timer_Text.text = string.Empty + Mathf.RoundToInt(Level_Time);
+            Timer_Text.text = Mathf.RoundToInt(Level_Time).ToString();
         }
         else if (Level_Time <= 0.0f && !deathDelayStarted)
         {
