@@ -220,6 +220,7 @@ public class gamecntroler : MonoBehaviour {
 		AudioListener.pause = false;
 		if (GameManager.instance.camMode == 0) {
 			camobjis2.SetActive (false);
+			camobjis.SetActive (true);
 			camslider.SetActive (true);
 		} else {
 			camobjis2.SetActive (true);
@@ -228,7 +229,6 @@ public class gamecntroler : MonoBehaviour {
 		pausebtn.transform.localScale = new Vector3 (1.038868f,1.038868f,1.038868f);
 		geardriveoptn.SetActive (true);
 		breakoptn.SetActive (true);
-		camobjis.SetActive (GameManager.instance.camMode == 0);
 		if (tirebtn == 1) {
 			fourwheelslider.SetActive (true);
 			geardriveoptn.SetActive (false);
